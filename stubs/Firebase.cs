@@ -71,15 +71,8 @@ namespace Firebase.Database
             {
                 node = node?[name];
             }
-            var children = (node as JsonObject)?.Select(p => new DataSnapshot(p.Key, p.Value)) ?? Enumerable.Empty<DataSnapshot>();
-            if (orderBy != null)
-            {
-                children = children.OrderBy(c => Number(c.node?[orderBy])).ThenBy(c => c.Key, StringComparer.Ordinal);
-            }
-            else
-            {
-                children = children.OrderBy(c => c.Key, StringComparer.Ordinal);
-            }
+            var children = new DataSnapshot(null, node).Children;
+            children = children.OrderBy(c => orderBy == null ? 0 : Number(c.node?[orderBy])).ThenBy(c => c.Key, StringComparer.Ordinal);
             if (startAt != null)
             {
                 children = children.Where(c => Number(c.node?[orderBy]) >= startAt);
@@ -142,18 +135,19 @@ namespace Firebase.Database
     public class DataSnapshot
     {
         internal readonly JsonNode node;
-        readonly List<DataSnapshot> children;
+        readonly IEnumerable<DataSnapshot> children;
 
-        internal DataSnapshot(string key, JsonNode node, List<DataSnapshot> children = null)
+        internal DataSnapshot(string key, JsonNode node, IEnumerable<DataSnapshot> children = null)
         {
             Key = key;
             this.node = node;
-            this.children = children ?? (node as JsonObject)?.Select(p => new DataSnapshot(p.Key, p.Value)).ToList() ?? new List<DataSnapshot>();
+            this.children = children;
         }
 
         public string Key { get; }
-        public IEnumerable<DataSnapshot> Children => children;
-        public long ChildrenCount => children.Count;
+        public IEnumerable<DataSnapshot> Children =>
+            children ?? (node as JsonObject)?.Select(p => new DataSnapshot(p.Key, p.Value)) ?? Enumerable.Empty<DataSnapshot>();
+        public long ChildrenCount => Children.Count();
 
         public DataSnapshot Child(string path) => new DataSnapshot(path, node?[path]);
 
