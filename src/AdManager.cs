@@ -24,6 +24,10 @@ public class AdManager : MonoBehaviour
             AppLovin.SetUnityAdListener(gameObject.name);
             AppLovin.InitializeSdk();
         }
+        else
+        {
+            Destroy(this.gameObject);
+        }
         Debug.Log("AWAKE?");
     }
 

@@ -140,7 +140,7 @@ public class Ranking : MonoBehaviour
                     int highScore = Convert.ToInt32(snapshot.Child("HighScore").GetValue(true));
 
                     //ユーザーのデータ
-                    Debug.Log(this.name + ":" + highScore);
+                    Debug.Log(name + ":" + highScore);
                     //keyと一致していなかったら自分以外
                     if (key != snapshot.Key.ToString())
                     {

@@ -33,10 +33,7 @@ public class Stair : MonoBehaviour
     void Start()
     {
         //ゲームオーバーした時の処理を登録する
-        gameManagerSc.OnGameOver += () =>
-        {
-            isGameOver = true;
-        };
+        gameManagerSc.OnGameOver += GameOver;
 
         //階段に割り振る
         MakeColorList();
@@ -52,6 +49,16 @@ public class Stair : MonoBehaviour
                 new Material[] { gameManagerSc.SideColorList[ColorList[i]], gameManagerSc.UpperColorList[ColorList[i]] };
         }
 
+    }
+
+    void GameOver()
+    {
+        isGameOver = true;
+    }
+
+    private void OnDestroy()
+    {
+        gameManagerSc.OnGameOver -= GameOver;
     }
 
     // Update is called once per frame

@@ -31,6 +31,10 @@ public class TmpData : MonoBehaviour
             DontDestroyOnLoad(this.gameObject);
             _created = true;
         }
+        else
+        {
+            Destroy(this.gameObject);
+        }
     }
 
 }

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class Tool
 {
+    static System.Random cryptRandom = new System.Random();
+
     /// <summary>
     /// シャッフル用拡張メソッド
     /// </summary>
@@ -17,8 +19,6 @@ public static class Tool
         var length = array.Length;
         var shuffledArray = new T[length];
         Array.Copy(array, shuffledArray, length);
-
-        System.Random cryptRandom = new System.Random();
 
         for (int i = length; 1 < i; i--)
         {        // 後ろから要素を入れ替えるため、i=1になったら終了する

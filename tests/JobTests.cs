@@ -131,6 +131,7 @@ public class JobTests : World
         Assert.Equal(new[] { "Return" }, new[] { "Continue", "NoContinue", "Return" }.Where(b => Engine.Find(b) != null));
         Play("press return");
         Assert.Equal("Title", Engine.Scene);
+        Assert.Single(Engine.Live<TmpData>());
     }
 
     [Fact]
