@@ -79,7 +79,11 @@ public class Ranking : MonoBehaviour
 
         Debug.Log("Update HighScore");
 
-        //保存してあるKeyをとってくる
+        //保存してあるKeyをとってくる（オフラインで起動して登録がまだなら、ここで登録する）
+        if (!ES2.Exists("userKey"))
+        {
+            FirstRegistData();
+        }
         key = ES2.Load<string>("userKey");
 
         //指定したパスにデータをアゲアゲしますよ
@@ -111,7 +115,11 @@ public class Ranking : MonoBehaviour
             return;
         }
 
-        //keyの取得
+        //keyの取得（登録がまだなら、名前とHighScoreで登録する）
+        if (!ES2.Exists("userKey"))
+        {
+            UpdateData();
+        }
         key = ES2.Load<string>("userKey");
         //highScoreを基準に上位5人を取得
         databaseRef.Child("UserKey").OrderByChild("HighScore").LimitToLast(5).GetValueAsync().ContinueWith(task =>

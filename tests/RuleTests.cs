@@ -91,7 +91,7 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void OfflineNothingIsRegisteredAndTheRankingShowsTheError()
+    public void OfflineNothingIsRegisteredAndTheRankingShowsTheErrorThenOnlineTheRankingRegisters()
     {
         Application.internetReachability = NetworkReachability.NotReachable;
         LoadTitle();
@@ -100,6 +100,11 @@ public class RuleTests : World
         Assert.False(ES2.Exists("userKey"));
         Assert.False(File.Exists(Path.Combine(Dir, "database.json")));
         Assert.Equal("RankingPanel", Engine.Find("ErrorText").transform.parent.name);
+
+        // Back online, the first ranking update registers the player.
+        Play("online", "press close", "press ranking");
+        Assert.NotNull(Engine.Find("OwnRecord"));
+        Assert.Equal("GUEST", (string)OwnEntry(Database)["Name"]);
     }
 
     [Fact]
