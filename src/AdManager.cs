@@ -120,7 +120,7 @@ public class AdManager : MonoBehaviour
         {
             AppLovin.LoadRewardedInterstitial(null);
 
-            // а rewarded interstitial ad was successfully closed
+            // a rewarded interstitial ad was successfully closed
             UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
         }
     }

@@ -69,7 +69,7 @@ public class Player : MonoBehaviour
             Stair stairSc = hit.collider.gameObject.GetComponent<Stair>();
             // Turns the offset from the stair origin into a step index 0 to 2; for example, an
             // offset of 1.3 gives ceil 2 minus 1, so index 1.
-            int ColorNum = Mathf.CeilToInt(gameObject.transform.position.x - stairSc.transform.position.x) - 1;
+            int ColorNum = Mathf.CeilToInt(transform.position.x - stairSc.transform.position.x) - 1;
 
             if (gameManagerSc.PlayerColorNum == stairSc.ColorList[ColorNum])
             {
@@ -81,7 +81,7 @@ public class Player : MonoBehaviour
             {
                 Debug.Log("GAME OVER");
                 // The player is reparented onto the hit stair so it scrolls away with it.
-                transform.parent.gameObject.transform.parent = hit.transform;
+                transform.parent.parent = hit.transform;
                 playerAnim.enabled = false;
                 audioManagerSc.SEOverPlay("GameOver");
                 gameManagerSc.GameOver();

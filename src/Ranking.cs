@@ -111,7 +111,7 @@ public class Ranking : MonoBehaviour
         if (!isNetwork)
         {
             Debug.Log("Get Ranking Error");
-            GameObject errorPrefab = Instantiate(_errorTextPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
+            Instantiate(_errorTextPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
             return;
         }
 
@@ -128,7 +128,7 @@ public class Ranking : MonoBehaviour
             if (task.IsFaulted)
             {
                 Debug.Log("[Error] Can't HighScore Data.");
-                GameObject errorPrefab = Instantiate(_errorTextPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
+                Instantiate(_errorTextPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
             }
             //処理成功
             //取ってきたデータを表示・保持させる
@@ -150,7 +150,7 @@ public class Ranking : MonoBehaviour
                     //ユーザーのデータ
                     Debug.Log(name + ":" + highScore);
                     //keyと一致していなかったら自分以外
-                    if (key != snapshot.Key.ToString())
+                    if (key != snapshot.Key)
                     {
                         //自分以外のデータを表示させる記録をつくる
                         GameObject playerMenu = Instantiate(_otherPlayerRecordPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
@@ -201,7 +201,7 @@ public class Ranking : MonoBehaviour
 
                 //自分のデータを表示させる記録をつくる
                 GameObject playerMenu = Instantiate(_ownPlayerRecordPrefab, GameObject.FindGameObjectWithTag("RankBoard").transform);
-                playerMenu.GetComponent<PlayerRecord>().Init(3 + 2 + 1, rank, myName, myHighScore);
+                playerMenu.GetComponent<PlayerRecord>().Init(6, rank, myName, myHighScore);
             }
         }); 
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class Tool
 {
-    static System.Random cryptRandom = new System.Random();
+    static System.Random random = new System.Random();
 
     /// <summary>
     /// シャッフル用拡張メソッド
@@ -22,7 +22,7 @@ public static class Tool
 
         for (int i = length; 1 < i; i--)
         {        // 後ろから要素を入れ替えるため、i=1になったら終了する
-            int r = cryptRandom.Next(i);
+            int r = random.Next(i);
 
             // 入れ替える際、大小を気にせずに入れ替える。
             T tmp = shuffledArray[r];
