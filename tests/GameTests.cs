@@ -4,8 +4,8 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of the game, each played from the title as host/ builds it.</summary>
-public class JobTests : World
+/// <summary>One test for each thing the game offers, each played from the title as host/ builds it.</summary>
+public class GameTests : World
 {
     [Fact]
     public void TitleScrollsStairsOfThePlayersColourAndShowsTheHighScore()
