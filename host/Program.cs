@@ -39,7 +39,7 @@ public static class Program
 
     static readonly string[] Panels = { "HowTo", "NamePanel", "RankingPanel", "GameOverPanel" };
 
-    static GameManager Manager => GameObject.FindGameObjectWithTag("GameManager").GetComponent<GameManager>();
+    static GameManager Manager => GameObject.FindGameObjectWithTag("GameManager")?.GetComponent<GameManager>();
 
     public static void Main()
     {
@@ -110,7 +110,7 @@ public static class Program
         Console.WriteLine("  panels: " + string.Join(" ", Panels.Where(p => Engine.Find(p) != null)));
         Console.WriteLine("  buttons: " + string.Join(" ", Buttons.Where(b => Engine.Find(b.Value.button) != null).Select(b => b.Key)));
         var player = Engine.Live<Player>().FirstOrDefault();
-        var gm = GameObject.FindGameObjectWithTag("GameManager")?.GetComponent<GameManager>();
+        var gm = Manager;
         if (player == null || gm == null)
         {
             return;

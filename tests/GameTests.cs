@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using Firebase.Database;
 using UnityEngine;
 using Xunit;
 
@@ -48,7 +49,7 @@ public class GameTests : World
         {
             players[name] = new JsonObject { ["Name"] = name, ["HighScore"] = score };
         }
-        File.WriteAllText(Path.Combine(Dir, "database.json"), new JsonObject { ["UserKey"] = players }.ToJsonString());
+        File.WriteAllText(FirebaseDatabase.DatabaseFile, new JsonObject { ["UserKey"] = players }.ToJsonString());
         ES2.Save("ME", "userKey");
         ES2.Save("ME", "name");
         Tool.SaveHighScore(5);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Firebase.Database;
 using UnityEngine;
 using Xunit;
 
@@ -98,7 +99,7 @@ public class RuleTests : World
         Play("press ranking");
 
         Assert.False(ES2.Exists("userKey"));
-        Assert.False(File.Exists(Path.Combine(Dir, "database.json")));
+        Assert.False(File.Exists(FirebaseDatabase.DatabaseFile));
         Assert.Equal("RankingPanel", Engine.Find("ErrorText").transform.parent.name);
 
         // Back online, the first ranking update registers the player.
